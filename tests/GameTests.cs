@@ -204,7 +204,7 @@ public class GameTests
 		GameObject deadBody = canon.transform.GetChild(0).gameObject;
 		Assert.True(GamePlay.Hit("BulletEnemy", "Player"));
 		Assert.False(canon);
-		Assert.True(deadBody.activeInHierarchy);
+		Assert.Contains(deadBody, Host.Live());
 		Assert.Equal("NEW RECORD", Find<LevelManager>().txtTextScores.text);
 		Assert.Equal(6, Prefs.HighScore);
 		GameManager gm = Find<GameManager>();
@@ -338,6 +338,8 @@ public class GameTests
 		Assert.Equal(new[] { true, true, true, false, false, false }, pm.playerButtons.Select(b => b.enabled));
 		Assert.Equal(new[] { false, false, false, true, true, true }, pm.playerButtons.Select(b => b.transform.GetChild(1).gameObject.activeInHierarchy));
 		Assert.Equal(new[] { true, false, false, false, false, false }, pm.playerButtons.Select(b => b.transform.GetChild(2).gameObject.activeInHierarchy));
+		pm.HidePanel();
+		Assert.Equal(new[] { false, true, true }, new[] { pm.playersPanel, pm.tapToPlaye, pm.gamePlay }.Select(o => o.activeInHierarchy));
 		pm.ShowMessage(30);
 		Assert.Equal("CLEAR LEVEL 30 TO UNLOCK", pm.warText.text);
 		pm.HideMessage();
@@ -346,8 +348,6 @@ public class GameTests
 		Host.Step(0);
 		pm = Find<PlayerManager>();
 		Assert.Same(pm.playerTextues[2], pm.playerMat.mainTexture);
-		pm.HidePanel();
-		Assert.Equal(new[] { false, true, true }, new[] { pm.playersPanel, pm.tapToPlaye, pm.gamePlay }.Select(o => o.activeInHierarchy));
 		Play();
 		Find<InputController>().OnPointerDown();
 		Assert.Equal("bullets2(Clone)", Tagged("Bullet").Single().name);
@@ -415,9 +415,10 @@ public class GameTests
 		Prefs.StartScore = 3;
 		Reload();
 		Find<GameManager>().GameOver();
+		Host.Wait(2.1f);
 		Reload();
 		Find<GameManager>().GameOver();
-		Assert.Equal("3", Find<LevelManager>().txtHighScore.text);
+		Assert.Equal(new[] { "BEST", "3" }, new[] { Find<LevelManager>().txtTextScores.text, Find<LevelManager>().txtHighScore.text });
 		Assert.Contains("HighScore=3", File.ReadAllLines(Host.prefsFile));
 	}
 }
