@@ -93,7 +93,10 @@ public static class Program
 				Console.WriteLine(go.name + ": " + text.text);
 			}
 		}
-		Console.WriteLine("active: " + string.Join(" ", Host.Live().Where(o => o.transform.parent != null && o.transform.parent.gameObject.name == "Canvas").Select(o => o.name)));
+		foreach (string root in new[] { "Canvas", "gamePlay" })
+		{
+			Console.WriteLine(root + ": " + string.Join(" ", Host.Live().Where(o => o.transform.parent != null && o.transform.parent.gameObject.name == root).Select(o => o.name)));
+		}
 		foreach (Button button in Host.Live().Select(o => o.GetComponent<Button>()).Where(b => b != null))
 		{
 			Console.WriteLine(button.gameObject.name + (button.enabled ? " open" : " locked") + (button.transform.GetChild(2).gameObject.activeInHierarchy ? ", selected" : ""));
