@@ -278,7 +278,6 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	public struct Quaternion
@@ -478,10 +477,9 @@ namespace UnityEngine
 		/// <summary>Runs frames of at most 1/60 s until seconds of game time have passed.</summary>
 		public static void Wait(float seconds)
 		{
-			float end = time + seconds;
-			while (time < end)
+			for (float left = seconds; left > 0; left -= Time.timeScale / 60)
 			{
-				Step(Math.Min(1f / 60, (end - time) / Time.timeScale));
+				Step(Math.Min(1f / 60, left / Time.timeScale));
 			}
 		}
 
