@@ -43,11 +43,6 @@ public static class GamePlay
 		return New(name, parent, active).AddComponent<T>();
 	}
 
-	static Text Txt(string name, GameObject parent, bool active = true)
-	{
-		return Add<Text>(name, parent, active);
-	}
-
 	static GameObject[] Several(string name, int count, GameObject parent = null)
 	{
 		return Enumerable.Range(0, count).Select(i => New(name + i, parent)).ToArray();
@@ -85,8 +80,8 @@ public static class GamePlay
 		gm.btnFire = New("btnFire", canvas, false);
 		gm.progressBar = New("progressBar", canvas);
 		gm.panelLevelComplete = New("panelLevelComplete", canvas, false);
-		gm.txtLevelComplete = Txt("txtLevelComplete", gm.panelLevelComplete);
-		gm.txtCompleteScore = Txt("txtCompleteScore", gm.panelLevelComplete);
+		gm.txtLevelComplete = Add<Text>("txtLevelComplete", gm.panelLevelComplete);
+		gm.txtCompleteScore = Add<Text>("txtCompleteScore", gm.panelLevelComplete);
 		gm.panelGameOver = New("panelGameOver", canvas, false);
 		gm.panelPause = New("panelPause", canvas, false);
 
@@ -110,15 +105,15 @@ public static class GamePlay
 		lm.GM = gm;
 		lm.ZM = zm;
 		lm.fillImage = Add<Image>("fillImage", gm.progressBar);
-		lm.txtStartLevel = Txt("txtStartLevel", gm.progressBar);
-		lm.txtEndLevel = Txt("txtEndLevel", gm.progressBar);
-		lm.txtPercentage = Txt("txtPercentage", gm.progressBar);
-		lm.txtScore = Txt("txtScore", gm.progressBar);
-		lm.txtTextScores = Txt("txtTextScores", gm.panelGameOver);
-		lm.txtHighScore = Txt("txtHighScore", gm.panelGameOver);
-		lm.txtGotScore = Txt("txtGotScore", gm.panelGameOver);
+		lm.txtStartLevel = Add<Text>("txtStartLevel", gm.progressBar);
+		lm.txtEndLevel = Add<Text>("txtEndLevel", gm.progressBar);
+		lm.txtPercentage = Add<Text>("txtPercentage", gm.progressBar);
+		lm.txtScore = Add<Text>("txtScore", gm.progressBar);
+		lm.txtTextScores = Add<Text>("txtTextScores", gm.panelGameOver);
+		lm.txtHighScore = Add<Text>("txtHighScore", gm.panelGameOver);
+		lm.txtGotScore = Add<Text>("txtGotScore", gm.panelGameOver);
 		lm.fireWorks = New("fireWorks", world, false);
-		lm.bonousText = Txt("bonousText", canvas, false).gameObject;
+		lm.bonousText = Add<Text>("bonousText", canvas, false).gameObject;
 
 		Canon canon = Add<Canon>("canon", world);
 		canon.gameObject.tag = "Player";
@@ -127,7 +122,7 @@ public static class GamePlay
 		canon.bullets = playerBullets;
 		canon.GM = gm;
 		canon.fireSparkles = sparkles;
-		canon.txtBullet = Txt("txtBullet", canvas);
+		canon.txtBullet = Add<Text>("txtBullet", canvas);
 		gm.btnFire.AddComponent<InputController>().canon = canon;
 		Add<BackFire>("BackFire", world).allBullets = playerBullets;
 
@@ -145,7 +140,7 @@ public static class GamePlay
 		pm.playerMat = new Material();
 		pm.playerTextues = Enumerable.Range(0, 6).Select(i => new Texture { name = "player" + i }).ToArray();
 		pm.warnWindow = New("warnWindow", canvas, false);
-		pm.warText = Txt("warText", pm.warnWindow);
+		pm.warText = Add<Text>("warText", pm.warnWindow);
 
 		AdsSDK ads = Add<AdsSDK>("AdsSDK");
 		ads.banner = true;

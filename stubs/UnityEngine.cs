@@ -440,7 +440,8 @@ namespace UnityEngine
 		/// <summary>One frame of deltaTime real seconds: Start where due, Update, timers, tweens.</summary>
 		public static void Step(float deltaTime)
 		{
-			float end = time + deltaTime * Time.timeScale;
+			float scaled = deltaTime * Time.timeScale;
+			float end = time + scaled;
 			foreach (MonoBehaviour script in Live().SelectMany(o => o.components).OfType<MonoBehaviour>().ToList())
 			{
 				if (!script || !script.gameObject.activeInHierarchy)
@@ -467,7 +468,7 @@ namespace UnityEngine
 			time = end;
 			foreach (Func<float, bool> tween in tweens.ToList())
 			{
-				if (!tween(deltaTime * Time.timeScale))
+				if (!tween(scaled))
 				{
 					tweens.Remove(tween);
 				}
