@@ -64,11 +64,11 @@ public class AdsSDK : MonoBehaviour {
 	}
 
   public void ShowBanner() {		
-    bannerView.Show();
+    if(banner){bannerView.Show(); }
   }
 
    public void HideBanner() {		
-    bannerView.Hide();
+    if(banner){bannerView.Hide(); }
   }
 
     private void RequestBanner()

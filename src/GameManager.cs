@@ -25,9 +25,9 @@ public class GameManager : MonoBehaviour
 
 	public GameObject logo;
 
-	bool complete;
+	public bool complete;
 
-	bool over;
+	public bool over;
 
 	public Text txtLevelComplete;
 	
@@ -145,7 +145,7 @@ public class GameManager : MonoBehaviour
 
 	public void GameOver()
 	{
-		if(complete)
+		if(complete || over)
 		{
 			return;
 		}

@@ -79,7 +79,7 @@ public class LevelManager : MonoBehaviour
 		Preferences.Instance.Score = Preferences.Instance.Score + addesScore;
 		txtScore.text = scoreCount.ToString();
 
-		if(percentage >= 100)
+		if(percentage >= 100 && !GM.complete && !GM.over)
 		{	
 			// This runs first so LevelNo is already raised for the modulo checks below.
 			GM.LevelComplete();

@@ -145,6 +145,16 @@ public class GameTests
 		Assert.Null(Find<LevelManager>().txtTextScores.text);
 		Host.Wait(0.2f);
 		Assert.Equal("BEST", Find<LevelManager>().txtTextScores.text);
+
+		Prefs.StartScore = 5;
+		Reload();
+		Play();
+		Find<InputController>().OnPointerDown();
+		Host.Wait(0.6f);
+		Find<InputController>().OnPointerDown();
+		Assert.True(GamePlay.Hit("BulletEnemy", "Player"));
+		Host.Wait(4.1f);
+		Assert.Equal("NEW RECORD", Find<LevelManager>().txtTextScores.text);
 	}
 
 	[Fact]
@@ -251,6 +261,7 @@ public class GameTests
 		Find<LevelManager>().LevelProgress(10);
 		Assert.True(GamePlay.Hit("BulletEnemy", "Player"));
 		Assert.True(Find<Canon>());
+		Find<LevelManager>().LevelProgress(1);
 		Host.Wait(2.1f);
 		Assert.True(gm.panelLevelComplete.activeInHierarchy);
 		Assert.False(gm.panelGameOver.activeInHierarchy);
@@ -259,7 +270,7 @@ public class GameTests
 		gm = Find<GameManager>();
 		gm.GameOver();
 		Find<LevelManager>().LevelProgress(11);
-		Assert.Equal(2, Prefs.LevelNo);
+		Assert.Equal(new[] { 2, 11 }, new[] { Prefs.LevelNo, Prefs.DestroyBullets });
 		Host.Wait(2.1f);
 		Assert.False(gm.panelLevelComplete.activeInHierarchy);
 	}
