@@ -32,8 +32,8 @@ public class AICanon : MonoBehaviour
 	{
 		if (fire)
 		{
-			GameObject bulletGameObject = (GameObject)Instantiate(bullet, bulletPos.transform.position, bulletPos.transform.rotation);
-			GameObject explosionDesign = (GameObject)Instantiate(fireSparkles, bulletPos.transform.position, bulletPos.transform.rotation);
+			GameObject bulletGameObject = Instantiate(bullet, bulletPos.transform.position, bulletPos.transform.rotation);
+			GameObject explosionDesign = Instantiate(fireSparkles, bulletPos.transform.position, bulletPos.transform.rotation);
 			Destroy(explosionDesign, 2);
 
 			// silverCount and fiverCount must be nonzero, or the modulo throws. With silverCount

@@ -20,7 +20,7 @@ public class BackFire : MonoBehaviour
 	/// </summary>
 	public void Fire()
 	{
-		GameObject bulletGameObject = (GameObject)Instantiate(bullet, transform.position, Quaternion.identity);
+		GameObject bulletGameObject = Instantiate(bullet, transform.position, Quaternion.identity);
 		Rigidbody rb = bulletGameObject.GetComponent<Rigidbody>();
 		rb.AddForce(transform.forward * fireForce, ForceMode.Force);
 		Destroy(bulletGameObject, 5);

@@ -54,7 +54,7 @@ public class Bullet : MonoBehaviour
 
 				if(this.gameObject.tag == "Bullet")
 			    {	
-			    	GameObject soundObject = (GameObject)Instantiate(failSoundObject, transform.position, transform.rotation);
+			    	GameObject soundObject = Instantiate(failSoundObject, transform.position, transform.rotation);
 			    	Destroy(soundObject, 3f);
 
 			    	// The silver bullet is left alive. Only the player's bullet is removed, and a
@@ -78,8 +78,8 @@ public class Bullet : MonoBehaviour
 	/// </summary>
 	void Destroy(int adScore)
 	{
-		GameObject destroyEff = (GameObject)Instantiate(destroyPrefab, transform.position, transform.rotation);		
-		GameObject explosionD = (GameObject)Instantiate(explodParticles[Preferences.Instance.ColorCount], transform.position, transform.rotation); 
+		GameObject destroyEff = Instantiate(destroyPrefab, transform.position, transform.rotation);		
+		GameObject explosionD = Instantiate(explodParticles[Preferences.Instance.ColorCount], transform.position, transform.rotation); 
 		FindObjectOfType<LevelManager>().LevelProgress(adScore);
 		Destroy(destroyEff, 5);
 		Destroy(explosionD, 2);

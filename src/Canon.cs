@@ -61,8 +61,8 @@ public class Canon : MonoBehaviour
 				return;
 			}
 
-			GameObject bulletGameObject = (GameObject)Instantiate(bullet, bulletPos.transform.position, Quaternion.identity);
-			GameObject explosionDesign = (GameObject)Instantiate(fireSparkles, bulletPos.transform.position, Quaternion.identity);
+			GameObject bulletGameObject = Instantiate(bullet, bulletPos.transform.position, Quaternion.identity);
+			GameObject explosionDesign = Instantiate(fireSparkles, bulletPos.transform.position, Quaternion.identity);
 			Destroy(explosionDesign, 2);
 
 			Rigidbody rb = bulletGameObject.GetComponent<Rigidbody>();

@@ -21,13 +21,13 @@ namespace UnityEngine
 			return o != null && !o.destroyed;
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			GameObject copy = Clone((GameObject)original, null);
+			GameObject copy = Clone(original as GameObject, null);
 			copy.name += "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			return copy;
+			return copy as T;
 		}
 
 		static GameObject Clone(GameObject original, Transform parent)
