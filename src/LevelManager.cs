@@ -42,8 +42,8 @@ public class LevelManager : MonoBehaviour
 
 		// currentBullet is 0 here, so the bar starts empty. A destroyBullets of 0 gives NaN.
 		percentage = (currentBullet / destroyBullets) * 100;
-		int ver = (int) percentage;
-		txtPercentage.text = (ver + "%").ToString();
+		int wholePercentage = (int) percentage;
+		txtPercentage.text = wholePercentage + "%";
 
 		fillImage.DOFillAmount(currentBullet / destroyBullets , 1f);
 		txtStartLevel.text = Preferences.Instance.LevelNo.ToString();
@@ -53,30 +53,30 @@ public class LevelManager : MonoBehaviour
 		txtScore.text = scoreCount.ToString();
 	}
 	
-	public void LevelProgress(int addesScore)
+	public void LevelProgress(int addedScore)
 	{
 		// Any award above 1 shows the bonus text.
-		if(addesScore > 1)
+		if(addedScore > 1)
 		{
-			AnimateBonousText();
+			AnimateBonusText();
 		}
 
-		currentBullet = currentBullet + addesScore;
+		currentBullet = currentBullet + addedScore;
 		percentage = (currentBullet / destroyBullets) * 100;
-		int ver = (int) percentage;
-		if(ver < 100)
+		int wholePercentage = (int) percentage;
+		if(wholePercentage < 100)
 		{
-			txtPercentage.text = (ver + "%COMPLETED").ToString();
+			txtPercentage.text = wholePercentage + "%COMPLETED";
 		}
-		else if(ver >= 100)
+		else if(wholePercentage >= 100)
 		{
-			txtPercentage.text = "100%COMPLETED".ToString();
+			txtPercentage.text = "100%COMPLETED";
 		}
 
 		fillImage.DOFillAmount(currentBullet / destroyBullets , 1f);
 
-		scoreCount = scoreCount + addesScore;
-		Preferences.Instance.Score = Preferences.Instance.Score + addesScore;
+		scoreCount = scoreCount + addedScore;
+		Preferences.Instance.Score = Preferences.Instance.Score + addedScore;
 		txtScore.text = scoreCount.ToString();
 
 		if(percentage >= 100 && !GM.complete && !GM.over)
@@ -90,7 +90,7 @@ public class LevelManager : MonoBehaviour
 			Preferences.Instance.StartScore = scoreCount;
 			DestroyBulletComplexity();
 			TotalBulletsComplexity();
-			MountainCountComoplexity();
+			MountainCountComplexity();
 			CanonCountComplexity();
 			BulletTypeComplexity ();
 			BackGroundComplexity();
@@ -107,7 +107,7 @@ public class LevelManager : MonoBehaviour
 		Preferences.Instance.BonusScore = Preferences.Instance.BonusScore + plusScore;
 	}
 
-	void AnimateBonousText()
+	void AnimateBonusText()
 	{
 		bonousText.SetActive(true);
 		
@@ -137,11 +137,10 @@ public class LevelManager : MonoBehaviour
 		// Not truncated here: 10 becomes 11, then 12.1. Canon truncates when it reads the value.
 		float plusTotalBullets = (totalBullets/100)*10;
 
-		float plus =plusTotalBullets;
-		Preferences.Instance.TotalBullets = Preferences.Instance.TotalBullets + plus;
+		Preferences.Instance.TotalBullets = Preferences.Instance.TotalBullets + plusTotalBullets;
 	}
 
-	void MountainCountComoplexity()
+	void MountainCountComplexity()
 	{
 		if(Preferences.Instance.LevelNo % 3 == 0)
 		{
