@@ -26,9 +26,8 @@ public class Bullet : MonoBehaviour
 			 
 			    if(this.gameObject.tag == "Bullet")
 			    {
-			    	// This calls the private Destroy(int) below, which awards 1 progress. Calls
-			    	// that pass a GameObject go to Unity's Destroy.
-			    	other.gameObject.GetComponent<Bullet>().Destroy(1);
+			    	// Explode, below, shows the enemy bullet's effects and awards 1 progress.
+			    	other.gameObject.GetComponent<Bullet>().Explode(1);
 				    Destroy(other.gameObject);
 				    Destroy(this.gameObject);
 			    }
@@ -43,7 +42,7 @@ public class Bullet : MonoBehaviour
 			    	// of progress.
 			    	FindObjectOfType<Canon>().ReduceBulletCount(addedScore);
 			    	
-			    	other.gameObject.GetComponent<Bullet>().Destroy(addedScore);
+			    	other.gameObject.GetComponent<Bullet>().Explode(addedScore);
 				    Destroy(other.gameObject);
 				    Destroy(this.gameObject);
 			    }
@@ -76,12 +75,12 @@ public class Bullet : MonoBehaviour
 	/// <summary>
 	/// ColorCount cycles 0 to 5, so explodParticles needs at least six entries.
 	/// </summary>
-	void Destroy(int adScore)
+	void Explode(int score)
 	{
-		GameObject destroyEff = Instantiate(destroyPrefab, transform.position, transform.rotation);		
-		GameObject explosionD = Instantiate(explodParticles[Preferences.Instance.ColorCount], transform.position, transform.rotation); 
-		FindObjectOfType<LevelManager>().LevelProgress(adScore);
-		Destroy(destroyEff, 5);
-		Destroy(explosionD, 2);
+		GameObject destroyEffect = Instantiate(destroyPrefab, transform.position, transform.rotation);		
+		GameObject explosion = Instantiate(explodParticles[Preferences.Instance.ColorCount], transform.position, transform.rotation); 
+		FindObjectOfType<LevelManager>().LevelProgress(score);
+		Destroy(destroyEffect, 5);
+		Destroy(explosion, 2);
 	}
 }
